@@ -363,8 +363,6 @@ namespace OrderStatus
             mail.Body = msgBody;
 
             SmtpClient smtp = new SmtpClient();
-            smtp.Host = "smtp.emailsrvr.com";
-            smtp.Port = 587;
             smtp.Credentials = new System.Net.NetworkCredential("mailer@mailhost.example", "SMTP_PASSWORD");
             smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
 
