@@ -57,7 +57,6 @@ namespace Tests
         public void DetailsAnswerOnlyTheCallersOrdersByQueryType()
         {
             string email = AddCustomer("C" + key);
-            AddCustomer("D" + key);
             string po = "PO" + key;
             AddOrder("C" + key, po, "SO1" + key, 60, new DateTime(2026, 12, 10, 8, 0, 0));
             AddOrder("C" + key, po + "b", "SO2" + key, 80, new DateTime(2026, 11, 1));
@@ -83,14 +82,14 @@ namespace Tests
             AddOrder("D" + key, "PO" + key, "SO" + key, 10, new DateTime(2026, 12, 1));
             var cases = new[]
             {
-                new { Version = "1.0.0", Password = "secret", Reference = "PO" + key, Error = "Reference number not found." },
-                new { Version = "2.0.0", Password = "secret", Reference = "PO" + key, Error = "wsVersion not found." },
-                new { Version = "1.0.0", Password = "wrong", Reference = "PO" + key, Error = "Authentication Credentials failed" },
+                new { Version = "1.0.0", Password = "secret", Error = "Reference number not found." },
+                new { Version = "2.0.0", Password = "secret", Error = "wsVersion not found." },
+                new { Version = "1.0.0", Password = "wrong", Error = "Authentication Credentials failed" },
             };
 
             foreach (var c in cases)
             {
-                XElement response = Details(c.Version, email, c.Password, 1, c.Reference, null);
+                XElement response = Details(c.Version, email, c.Password, 1, "PO" + key, null);
 
                 Assert.Equal(c.Error, (string)response.Element(Ns + "errorMessage"));
                 Assert.Empty(response.Descendants(Ns + "OrderStatus"));
