@@ -18,13 +18,13 @@ namespace Tests
         private readonly string key = Guid.NewGuid().ToString("N").Substring(0, 8);
 
         [Fact]
-        public void TypesAnswerTheThirteenStatusesAndLogTheCallersAddress()
+        public void TypesAnswerTheFourteenStatusesAndLogTheCallersAddress()
         {
             string email = AddCustomer("C" + key);
 
             XElement response = Types("1.0.0", email, "secret", "203.0.113.7, 10.0.0.1");
 
-            Assert.Equal(13, response.Descendants(Ns + "Status").Count());
+            Assert.Equal(14, response.Descendants(Ns + "Status").Count());
             Assert.Null(response.Element(Ns + "errorMessage"));
             Assert.Equal(new object[] { "Order Status", "Success", "wsVersion: 1.0.0 | id: " + email, email, "203.0.113.7" }, LastLog());
         }
@@ -137,7 +137,7 @@ namespace Tests
         private static string AddCustomer(string customerNumber)
         {
             string email = customerNumber + "@buyer.example";
-            Execute("INSERT INTO \"tbl_Customer\" (\"Email\", \"Password\", \"CustomerNumber\") VALUES (@p0, 'secret', @p1)", email, customerNumber);
+            Execute("INSERT INTO \"tbl_Customer\" (\"Email\", \"Password\", \"CustomerNumber\") VALUES (@p0, crypt('secret', gen_salt('bf')), @p1)", email, customerNumber);
             return email;
         }
 

@@ -50,7 +50,7 @@ namespace OrderStatus
                         response.errorMessage = "ID " + request.GetOrderStatusDetailsRequest.id + " not found.";
                         throw new Exception(response.errorMessage);
                     }
-                    else if (customerInfo[0].Password != request.GetOrderStatusDetailsRequest.password)
+                    else if (!BCrypt.Net.BCrypt.Verify(request.GetOrderStatusDetailsRequest.password ?? "", customerInfo[0].Password))
                     {
                         response.errorMessage = "Authentication Credentials failed";
                         throw new Exception(response.errorMessage);
@@ -141,7 +141,7 @@ namespace OrderStatus
                         ResponseToArray = respondToObj,
                         additionalExplanation = items.AdditionalExplanation,
                         responseRequiredSpecified = false,
-                        validTimestamp = DateTime.Parse(items.ValidTimestamp.ToString())
+                        validTimestamp = items.ValidTimestamp.Value
                     };
                     orderStatusObj[orderStatusListCount] = new PromoStandards.InventoryService.Contract.v1.GetOrderStatusDetailsResponseOrderStatus()
                     {
@@ -157,6 +157,7 @@ namespace OrderStatus
             }
             catch (Exception ex)
             {
+                response.errorMessage = response.errorMessage ?? ex.Message;
                 if (logs.ToLower() == "success")
                 {
                     logs = ex.Message;
@@ -174,6 +175,7 @@ namespace OrderStatus
 
             InsertLogs("Order Status", logs, param, request.GetOrderStatusDetailsRequest.id);
             db.Dispose();
+            db1.Dispose();
 
             return response1;
         }
@@ -210,7 +212,7 @@ namespace OrderStatus
                         response.errorMessage = "ID " + request.GetOrderStatusTypesRequest.id + " not found.";
                         throw new Exception(response.errorMessage);
                     }
-                    else if (customerInfo[0].Password != request.GetOrderStatusTypesRequest.password)
+                    else if (!BCrypt.Net.BCrypt.Verify(request.GetOrderStatusTypesRequest.password ?? "", customerInfo[0].Password))
                     {
                         response.errorMessage = "Authentication Credentials failed";
                         throw new Exception(response.errorMessage);
@@ -264,6 +266,11 @@ namespace OrderStatus
                 });
                 statusArray.Add(new PromoStandards.InventoryService.Contract.v1.GetOrderStatusTypesResponseStatus()
                 {
+                    id = 44,
+                    name = "Back Order Hold"
+                });
+                statusArray.Add(new PromoStandards.InventoryService.Contract.v1.GetOrderStatusTypesResponseStatus()
+                {
                     id = 60,
                     name = "In Production"
                 });
@@ -290,6 +297,7 @@ namespace OrderStatus
             }
             catch (Exception ex)
             {
+                response.errorMessage = response.errorMessage ?? ex.Message;
                 if (logs.ToLower() == "success")
                 {
                     logs = ex.Message;
@@ -299,12 +307,21 @@ namespace OrderStatus
                     logs = response.errorMessage;
                 }
 
-                SendErrors(ex, param);
+                try
+                {
+                    SendErrors(ex, param);
+                }
+                catch (SmtpException)
+                {
+                    // The call is still answered and logged when the report can't be mailed.
+                }
             }
 
             response.StatusArray = statusArray.ToArray();
 
             InsertLogs("Order Status", logs, param, request.GetOrderStatusTypesRequest.id);
+            db.Dispose();
+            db1.Dispose();
 
             PromoStandards.InventoryService.Contract.v1.getOrderStatusTypesResponse1 response1 = new PromoStandards.InventoryService.Contract.v1.getOrderStatusTypesResponse1(response);
 
@@ -362,11 +379,13 @@ namespace OrderStatus
 
             mail.Body = msgBody;
 
-            SmtpClient smtp = new SmtpClient();
-            smtp.Credentials = new System.Net.NetworkCredential("mailer@mailhost.example", "SMTP_PASSWORD");
-            smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
+            using (mail)
+            using (SmtpClient smtp = new SmtpClient())
+            {
+                smtp.DeliveryMethod = SmtpDeliveryMethod.Network;
 
-            smtp.Send(mail);
+                smtp.Send(mail);
+            }
         }
 
         public void InsertLogs(string webservice, string logs, string param, string email)

@@ -10,6 +10,10 @@ CREATE TABLE IF NOT EXISTS "tbl_Customer" (
     "DateCreated" timestamp NOT NULL DEFAULT now()
 );
 
+-- Passwords are kept as bcrypt hashes (pgcrypto's crypt with gen_salt('bf', 10)); this hashes any kept in plain text.
+CREATE EXTENSION IF NOT EXISTS pgcrypto;
+UPDATE "tbl_Customer" SET "Password" = crypt("Password", gen_salt('bf', 10)) WHERE "Password" NOT LIKE '$2_$%';
+
 CREATE TABLE IF NOT EXISTS "tbl_zLogs" (
     "id" serial PRIMARY KEY,
     "Web_Service" text,
