@@ -1,6 +1,7 @@
 // Stand-in for the part of IIS's WCF hosting that Mono's ASP.NET host lacks: one service instance
-// per call, as WCF on .NET gives a sessionless binding, and the request's own HttpContext on the
-// thread that runs the operation, as ASP.NET compatibility mode gives it. Named by OrderStatus.svc.
+// per call, as WCF on .NET gives a sessionless binding, the request's own HttpContext on the
+// thread that runs the operation, as ASP.NET compatibility mode gives it, and no ambient transaction
+// left over from opening the host. Named by OrderStatus.svc.
 namespace Stubs
 {
     using System;
@@ -11,6 +12,7 @@ namespace Stubs
     using System.ServiceModel.Channels;
     using System.ServiceModel.Description;
     using System.ServiceModel.Dispatcher;
+    using System.Transactions;
     using System.Web;
     using System.Web.Compilation;
 
@@ -21,6 +23,9 @@ namespace Stubs
             ServiceHost host = new ServiceHost(BuildManager.GetType(constructorString, true), baseAddresses);
             host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.PerCall;
             host.Description.Behaviors.Add(new RequestContextBehavior());
+            // Opening the host under Mono leaves a transaction scope that it never ends on this thread (its transaction
+            // flow listener opens one); operations later run here would write in that transaction, never committed.
+            host.Opened += (sender, e) => Transaction.Current = null;
             return host;
         }
     }
