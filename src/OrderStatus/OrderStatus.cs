@@ -10,7 +10,7 @@ namespace OrderStatus
     public class OrderStatus : PromoStandards.InventoryService.Contract.v1.OrderStatusService
     {
         private PromoStandardEntities db = new PromoStandardEntities();
-        private CustomerHandler db1 = new CustomerHandler();
+        private CustomerHandler customerDb = new CustomerHandler();
 
         public PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsResponse1 getOrderStatusDetails(PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsRequest1 request)
         {
@@ -44,7 +44,7 @@ namespace OrderStatus
                 // Authenticate if the Username has an account on this webservice
                 if (request.GetOrderStatusDetailsRequest.id != null)
                 {
-                    customerInfo = db1.tbl_Customer.Where(c => c.Email == request.GetOrderStatusDetailsRequest.id).ToList();
+                    customerInfo = customerDb.tbl_Customer.Where(c => c.Email == request.GetOrderStatusDetailsRequest.id).ToList();
                     if (customerInfo.Count == 0)
                     {
                         response.errorMessage = "ID " + request.GetOrderStatusDetailsRequest.id + " not found.";
@@ -175,7 +175,7 @@ namespace OrderStatus
 
             InsertLogs("Order Status", logs, param, request.GetOrderStatusDetailsRequest.id);
             db.Dispose();
-            db1.Dispose();
+            customerDb.Dispose();
 
             return response1;
         }
@@ -206,7 +206,7 @@ namespace OrderStatus
                 // Authenticate if the Username has an account on this webservice
                 if (request.GetOrderStatusTypesRequest.id != null)
                 {
-                    customerInfo = db1.tbl_Customer.Where(c => c.Email == request.GetOrderStatusTypesRequest.id).ToList();
+                    customerInfo = customerDb.tbl_Customer.Where(c => c.Email == request.GetOrderStatusTypesRequest.id).ToList();
                     if (customerInfo.Count == 0)
                     {
                         response.errorMessage = "ID " + request.GetOrderStatusTypesRequest.id + " not found.";
@@ -321,7 +321,7 @@ namespace OrderStatus
 
             InsertLogs("Order Status", logs, param, request.GetOrderStatusTypesRequest.id);
             db.Dispose();
-            db1.Dispose();
+            customerDb.Dispose();
 
             PromoStandards.InventoryService.Contract.v1.getOrderStatusTypesResponse1 response1 = new PromoStandards.InventoryService.Contract.v1.getOrderStatusTypesResponse1(response);
 
