@@ -73,19 +73,19 @@ namespace OrderStatus
                 }
 
                 List<usp_OrderStatus_Result> physicalOrders = new List<usp_OrderStatus_Result>();
-                var physicalOrder = "";
+                var customerNumber = "";
                 var referenceNumber = "";
-                var parameterskey =  request.GetOrderStatusDetailsRequest.referenceNumber.Split('|');
-                if(parameterskey.Length > 1){
-                    referenceNumber = parameterskey[0];
+                var referenceNumberParts =  request.GetOrderStatusDetailsRequest.referenceNumber.Split('|');
+                if(referenceNumberParts.Length > 1){
+                    referenceNumber = referenceNumberParts[0];
                 }
                 else{
                     referenceNumber = request.GetOrderStatusDetailsRequest.referenceNumber;
                 }
-                physicalOrder = customerInfo[0].CustomerNumber;
+                customerNumber = customerInfo[0].CustomerNumber;
                 
 
-                physicalOrders = db.usp_OrderStatus(referenceNumber, request.GetOrderStatusDetailsRequest.queryType, Convert.ToDateTime(request.GetOrderStatusDetailsRequest.statusTimeStamp), physicalOrder).ToList();
+                physicalOrders = db.usp_OrderStatus(referenceNumber, request.GetOrderStatusDetailsRequest.queryType, Convert.ToDateTime(request.GetOrderStatusDetailsRequest.statusTimeStamp), customerNumber).ToList();
 
                 if (physicalOrders.Count == 0)
                 {
