@@ -72,7 +72,7 @@ namespace OrderStatus
                     request.GetOrderStatusDetailsRequest.statusTimeStamp = DateTime.Now;
                 }
 
-                List<usp_OrderStatus_Result> physicalOrders = new List<usp_OrderStatus_Result>();
+                List<usp_OrderStatus_Result> physicalOrders;
                 var customerNumber = "";
                 var referenceNumber = "";
                 var referenceNumberParts =  request.GetOrderStatusDetailsRequest.referenceNumber.Split('|');
@@ -85,7 +85,7 @@ namespace OrderStatus
                 customerNumber = customerInfo[0].CustomerNumber;
                 
 
-                physicalOrders = db.usp_OrderStatus(referenceNumber, request.GetOrderStatusDetailsRequest.queryType, Convert.ToDateTime(request.GetOrderStatusDetailsRequest.statusTimeStamp), customerNumber).ToList();
+                physicalOrders = db.usp_OrderStatus(referenceNumber, request.GetOrderStatusDetailsRequest.queryType, request.GetOrderStatusDetailsRequest.statusTimeStamp, customerNumber).ToList();
 
                 if (physicalOrders.Count == 0)
                 {
@@ -148,7 +148,7 @@ namespace OrderStatus
                         purchaseOrderNumber = items.PurchaseOrderNumber,
                         OrderStatusDetailArray = new PromoStandards.InventoryService.Contract.v1.GetOrderStatusDetailsResponseOrderStatusOrderStatusDetail[]
                         {
-                            orderStatusDetailObj[orderStatusListCount] = orderStatusDetailObj[orderStatusListCount]
+                            orderStatusDetailObj[orderStatusListCount]
                         }
                     };
                     orderStatusListCount += 1;
@@ -169,9 +169,7 @@ namespace OrderStatus
             }
 
             PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsResponse1 response1 =
-                            new PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsResponse1();
-
-            response1 = new PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsResponse1(response);
+                            new PromoStandards.InventoryService.Contract.v1.getOrderStatusDetailsResponse1(response);
 
             InsertLogs("Order Status", logs, param, request.GetOrderStatusDetailsRequest.id);
             db.Dispose();
